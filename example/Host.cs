@@ -131,7 +131,7 @@ public static class Host
             .Concat(FindObjectsOfType<WreckPlayerControl>().Select(p => $"Wreck Player {At(p)}, HP bar {Bar(p.HitpointsBar)}"))
             .Concat(FindObjectsOfType<BasicWall>().Select(w => $"wall {At(w)}, HP {w.hp}"))
             .Concat(FindObjectsOfType<BasicMonster>().Select(m => $"monster {At(m)}, HP {m.hp}, {states.FirstOrDefault(s => m.MonsterAnimator.GetCurrentAnimatorStateInfo(0).IsName("BasicMonster" + s))}"))
-            .Append($"ammo flying: {FindObjectsOfType<AmmoControl>().Length}\n"));
+            .Append($"ammo: {FindObjectsOfType<AmmoControl>().Length}\n"));
     }
 
     static float? Bar(GameObject bar) => bar?.GetComponent<Slider>().value;

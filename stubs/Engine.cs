@@ -20,7 +20,7 @@ public static class Engine
 
     static bool Runs(Component c) => c.gameObject.activeInHierarchy && (c is not Behaviour b || b.enabled);
 
-    static IEnumerable<Component> Started() => scene.SelectMany(g => g.components).ToArray().Where(c => c.started && Runs(c));
+    static IEnumerable<Component> Running(bool started) => scene.SelectMany(g => g.components).ToArray().Where(c => c.started == started && Runs(c));
 
     internal static void Send(Component c, string message, params object[] args) => c.GetType().GetMethod(message, Members)?.Invoke(c, args);
 
@@ -45,24 +45,24 @@ public static class Engine
             InputAction.all.Clear();
             Time.levelStart = Time.frames;
             SceneManager.Build();
-            Awake(scene.ToArray());
+            Awake(scene);
         }
         Time.frames++;
-        foreach (var c in scene.SelectMany(g => g.components).ToArray().Where(c => !c.started && Runs(c)))
+        foreach (var c in Running(false))
         {
             c.started = true;
             Send(c, "Start");
         }
-        foreach (var c in Started())
+        foreach (var c in Running(true))
         {
             Send(c, "FixedUpdate");
         }
         Physics2D.Step();
-        foreach (var c in Started())
+        foreach (var c in Running(true))
         {
             Send(c, "Update");
         }
-        foreach (var animator in Started().OfType<Animator>())
+        foreach (var animator in Running(true).OfType<Animator>())
         {
             animator.Tick();
         }

@@ -30,7 +30,6 @@ namespace UnityEngine.SceneManagement
     }
 }
 
-
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
