@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static UnityEngine.Object;
 
-// The host's part (Unity editor and player): builds the scenes, runs the frames, presses keys, prints the screen.
+// The host's part (Unity editor and player): builds the scenes and plays them.
 public static class Host
 {
     static Host()

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
@@ -42,7 +41,6 @@ public static class Engine
         if (SceneManager.pending >= 0)
         {
             Kill(scene);
-            InputAction.all.Clear();
             Time.levelStart = Time.frames;
             SceneManager.Build();
             Awake(scene);
@@ -82,6 +80,7 @@ public static class Engine
     {
         foreach (var g in objects.ToArray())
         {
+            Send(g, "OnDestroy");
             g.destroyed = true;
             g.components.ForEach(c => c.destroyed = true);
             scene.Remove(g);

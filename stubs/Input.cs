@@ -23,6 +23,8 @@ public class InputAction
 
     public void Enable() => enabled = true;
 
+    public void Disable() => enabled = false;
+
     public T ReadValue<T>() => (T)(object)new Vector2(Held(3) - Held(2), Held(0) - Held(1));
 
     int Held(int key) => held.Contains(keys[key]) ? 1 : 0;

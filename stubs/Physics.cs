@@ -53,7 +53,7 @@ public static class Physics2D
 
     static BoxCollider2D[] Boxes() => Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled).ToArray();
 
-    static bool Overlap(BoxCollider2D box, Vector2 point, Vector2 size)
+    static bool Overlap(BoxCollider2D box, Vector2 point, Vector2 size = default)
     {
         Vector2 d = (Vector3)point - box.transform.position;
         return Math.Abs(d.x) * 2 < box.size.x + size.x && Math.Abs(d.y) * 2 < box.size.y + size.y;
@@ -61,21 +61,17 @@ public static class Physics2D
 
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
     {
-        var hit = new RaycastHit2D();
-        var d = direction.normalized;
-        foreach (var box in Boxes().Where(b => !Overlap(b, origin, Vector2.zero)))
+        var boxes = Boxes().Where(b => !Overlap(b, origin)).ToArray();
+        for (float t = 0; t <= distance; t += 0.01f)
         {
-            Vector2 o = (Vector3)origin - box.transform.position;
-            Vector2 h = box.size * 0.5f;
-            float x1 = (-h.x - o.x) / d.x, x2 = (h.x - o.x) / d.x, y1 = (-h.y - o.y) / d.y, y2 = (h.y - o.y) / d.y;
-            float enter = Math.Max(Math.Min(x1, x2), Math.Min(y1, y2));
-            if (enter >= 0 && enter <= Math.Min(Math.Max(x1, x2), Math.Max(y1, y2)) && enter <= distance)
+            var point = origin + direction.normalized * t;
+            var box = boxes.FirstOrDefault(b => Overlap(b, point));
+            if (box)
             {
-                distance = enter;
-                hit = new RaycastHit2D { collider = box, point = origin + d * enter };
+                return new() { collider = box, point = point };
             }
         }
-        return hit;
+        return default;
     }
 
     internal static void Step()

@@ -21,15 +21,11 @@ public class GameTests
     static int Flying() => FindObjectsOfType<AmmoControl>().Count(a => a.GetComponent<Rigidbody2D>().velocity != Vector2.zero);
 
     [Fact]
-    public void IntroMovesOnToGameAndPlayAgainBuildsItAfresh()
+    public void IntroMovesOnToGame()
     {
         Host.Start(0);
         Assert.StartsWith("scene Intro", Play("wait 6.9"));
         Assert.StartsWith("scene Game", Play("wait 0.2"));
-        var first = GameManager.Instance;
-        FindObjectOfType<Scenes>().LoadScene("Game");
-        Play("wait 0.1");
-        Assert.True(first == null && GameManager.Instance != null);
     }
 
     [Fact]
@@ -90,7 +86,9 @@ public class GameTests
     public void WreckPlayerMovesAndShootsOnceAFireRate()
     {
         Join();
-        Assert.Contains("Wreck Player at (2.0, 0.0)", Play("join", "down rightArrow", "wait 0.5", "up rightArrow", "down enter", "up enter", "wait 0.1"));
+        Play("join", "wait 0.3", "down enter", "up enter", "wait 0.1");
+        Assert.Equal(1, Flying());
+        Assert.Contains("Wreck Player at (2.0, 0.0)", Play("down rightArrow", "wait 0.5", "up rightArrow", "down enter", "up enter", "wait 0.1"));
         Assert.Equal(2, GameObject.Find("Wreck Player HP").transform.position.x, 1);
         var ammo = FindObjectsOfType<AmmoControl>();
         Assert.Equal(8, ammo.Max(a => a.GetComponent<Rigidbody2D>().velocity.x));
@@ -115,7 +113,7 @@ public class GameTests
     }
 
     [Fact]
-    public void PlayerBehindABrokenWallIsHurtUntilTheGameEndsAndTheTimerStands()
+    public void PlayerBehindABrokenWallIsHurtUntilTheGameEndsAndTheTimerStandsUntilPlayAgain()
     {
         Join();
         Play("join", "down d", "wait 0.5", "up d");
@@ -125,6 +123,7 @@ public class GameTests
         Assert.Matches("time 00:05, showing: End Text, Play Again Button\n  Fix Player at .*, HP bar 0", Play("wait 2"));
         string Still(string screen) => Regex.Replace(screen, "monster.*", "");
         Assert.Equal(Still(Play("wait 0.02")), Still(Play("down a", "wait 7", "up a")));
+        Assert.Matches("Join Text P1\n(.*\n)*  ammo: 0\n$", Play("click", "wait 0.4", "down enter", "up enter", "wait 0.1"));
     }
 
     [Fact]

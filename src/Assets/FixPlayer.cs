@@ -108,6 +108,11 @@ public class FixPlayer : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        fixPlayerInput.FixPlayer.Disable();
+    }
+
     void Start()
     {
         lastLookDirection = Vector2.up;

@@ -14,5 +14,11 @@ public class FixPlayerInput
             Move.Enable();
             Fix.Enable();
         }
+
+        public void Disable()
+        {
+            Move.Disable();
+            Fix.Disable();
+        }
     }
 }

@@ -41,8 +41,14 @@ public class WreckPlayerControl : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        wreckPlayerInput.WreckPlayer.Disable();
+    }
+
     void Start()
     {
+        lastLookDirection = Vector2.up;
         HitpointsBar = GameObject.Find("Wreck Player HP");
     }
 

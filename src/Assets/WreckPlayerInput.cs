@@ -14,5 +14,11 @@ public class WreckPlayerInput
             Move.Enable();
             Attack.Enable();
         }
+
+        public void Disable()
+        {
+            Move.Disable();
+            Attack.Disable();
+        }
     }
 }
