@@ -13,11 +13,9 @@ public class Spawning : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Transform[] temporaryList = GetComponentsInChildren<Transform>();
-        
-        foreach (Transform spawnPointObjects in temporaryList)
+        foreach (Transform spawnPoint in GetComponentsInChildren<Transform>())
         {
-            SpawnPoints.Add(spawnPointObjects);
+            SpawnPoints.Add(spawnPoint);
         }
 
         SpawnPoints.RemoveAt(0); //Deleting parent object from list
@@ -28,11 +26,10 @@ public class Spawning : MonoBehaviour
 
     void Spawn()
     {
-        int spawnPointsCount = SpawnPoints.Count;
-        int spawnPointIndex = Random.Range(0, spawnPointsCount);
-        var spawnPosition = SpawnPoints[spawnPointIndex];
+        int spawnPointIndex = Random.Range(0, SpawnPoints.Count);
+        var spawnPoint = SpawnPoints[spawnPointIndex];
 
-        Instantiate(ObjectToSpawn, spawnPosition.position, Quaternion.identity);
+        Instantiate(ObjectToSpawn, spawnPoint.position, Quaternion.identity);
     }
 
     void Update()
