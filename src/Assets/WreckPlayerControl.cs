@@ -34,8 +34,8 @@ public class WreckPlayerControl : MonoBehaviour
             if (Time.timeSinceLevelLoad > lastTimeFired + fireRate)
             {
                 GameObject obj = Instantiate(AmmoPrefab, transform.position, Quaternion.identity);
-                float speedP = obj.GetComponent<AmmoControl>().speed;
-                obj.GetComponent<Rigidbody2D>().velocity = lastLookDirection.normalized * speedP;
+                float ammoSpeed = obj.GetComponent<AmmoControl>().speed;
+                obj.GetComponent<Rigidbody2D>().velocity = lastLookDirection.normalized * ammoSpeed;
                 lastTimeFired = Time.timeSinceLevelLoad;
             }
         }
