@@ -30,7 +30,7 @@ public class BasicWall : MonoBehaviour
 
     public void RepairWall()
     {
-        hp = hp < 7 ? hp+=1 : hp;
+        hp = hp < 7 ? hp + 1 : hp;
         WallAnimator.SetInteger("hp", hp);
     }
 
