@@ -62,9 +62,10 @@ public static class Physics2D
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
     {
         var boxes = Boxes().Where(b => !Overlap(b, origin)).ToArray();
+        direction = direction.normalized;
         for (float t = 0; t <= distance; t += 0.01f)
         {
-            var point = origin + direction.normalized * t;
+            var point = origin + direction * t;
             var box = boxes.FirstOrDefault(b => Overlap(b, point));
             if (box)
             {
